@@ -39,7 +39,7 @@ public class Dog : MonoBehaviour
 
 	public GameObject[] enemies;
 
-	private DialogButton jumpButton;
+	private DialogButtonRun jumpButton;
 
 	private DialogButtonRun runButton;
 
