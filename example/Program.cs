@@ -39,7 +39,7 @@ public static class Program
 			{
 				case "press":
 					object[] args = words.Skip(2).Select(w => (object)int.Parse(w)).ToArray();
-					foreach (MonoBehaviour b in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.GetType().GetMethod(words[1]) != null).ToList())
+					foreach (MonoBehaviour b in Host.Behaviours().Where(b => b.GetType().GetMethod(words[1]) != null))
 					{
 						Host.Send(b, words[1], args);
 					}

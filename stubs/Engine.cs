@@ -300,10 +300,12 @@ namespace UnityEngine
 
 		internal static IEnumerable<Collider> Colliders() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled);
 
+		internal static List<MonoBehaviour> Behaviours() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+
 		internal static void Frame()
 		{
 			Time.deltaTime = Time.timeScale / 60f;
-			List<MonoBehaviour> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			List<MonoBehaviour> live = Behaviours();
 			foreach (MonoBehaviour b in live.Where(b => !b.started))
 			{
 				b.started = true;
