@@ -76,7 +76,7 @@ public class DialogButtonRun : MonoBehaviour
 		// rest scale of 1 with offset 0.5 shrinks to 0.5.
 		px = base.transform.localScale.x;
 		py = base.transform.localScale.y;
-		render = base.gameObject.GetComponent<SpriteRenderer>().renderer as SpriteRenderer;
+		render = base.gameObject.GetComponent<SpriteRenderer>();
 	}
 
 	public void SetActive(bool s)
@@ -143,7 +143,7 @@ public class DialogButtonRun : MonoBehaviour
 						iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 					}
 				}
-				if (touch.phase == TouchPhase.Moved && (bool)selected && !disabled)
+				if (touch.phase == TouchPhase.Moved && selected && !disabled)
 				{
 					if (Physics.Raycast(ray, out hitInfo, 100f) && selected == hitInfo.collider.transform)
 					{
@@ -161,7 +161,7 @@ public class DialogButtonRun : MonoBehaviour
 						}
 					}
 				}
-				else if (touch.phase == TouchPhase.Ended && (bool)selected)
+				else if (touch.phase == TouchPhase.Ended && selected)
 				{
 					if (isTouchDown)
 					{
@@ -202,7 +202,7 @@ public class DialogButtonRun : MonoBehaviour
 					iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
 			}
-			if (Input.GetMouseButton(0) && (bool)selected && !disabled)
+			if (Input.GetMouseButton(0) && selected && !disabled)
 			{
 				if (Physics.Raycast(ray, out hitInfo, 100f) && selected == hitInfo.collider.transform)
 				{
@@ -220,7 +220,7 @@ public class DialogButtonRun : MonoBehaviour
 					}
 				}
 			}
-			else if (Input.GetMouseButtonUp(0) && (bool)selected)
+			else if (Input.GetMouseButtonUp(0) && selected)
 			{
 				if (isTouchDown)
 				{
@@ -247,7 +247,7 @@ public class DialogButtonRun : MonoBehaviour
 
 	private Rect createRect()
 	{
-		return new Rect(cam.WorldToScreenPoint(base.transform.position).x - Utils.getX(render.sprite.rect.width) / 2f, (float)Screen.height - cam.WorldToScreenPoint(base.transform.position).y - Utils.getY(render.sprite.rect.height) / 2f, Utils.getX(render.sprite.textureRect.width), Utils.getY(render.sprite.textureRect.height));
+		return new Rect(cam.WorldToScreenPoint(base.transform.position).x - Utils.getX(render.sprite.rect.width) / 2f, Screen.height - cam.WorldToScreenPoint(base.transform.position).y - Utils.getY(render.sprite.rect.height) / 2f, Utils.getX(render.sprite.textureRect.width), Utils.getY(render.sprite.textureRect.height));
 	}
 
 	public void makeMultiresolution(bool MultiresScale, bool MultiresPosition)
@@ -258,8 +258,8 @@ public class DialogButtonRun : MonoBehaviour
 		float y = base.transform.localScale.y;
 		// The factor is (DefaultScreenHeight / DefaultScreenWidth) * (width / height), which is 1
 		// at the 960x640 reference. On 1136x640 it is 640/960 * 1136/640 ≈ 1.18.
-		float scaleX = x * (float)DefaultScreenHeight / (float)DefaultScreenWidth * width / height;
-		float scaleY = y * (float)DefaultScreenHeight / (float)DefaultScreenWidth * width / height;
+		float scaleX = x * DefaultScreenHeight / DefaultScreenWidth * width / height;
+		float scaleY = y * DefaultScreenHeight / DefaultScreenWidth * width / height;
 		if (MultiresScale)
 		{
 			// Without maintainAspectRation only x is stretched. With it, both axes use the same
@@ -276,7 +276,7 @@ public class DialogButtonRun : MonoBehaviour
 		if (MultiresPosition)
 		{
 			// Only the x position is rescaled. The y position is left as placed.
-			float positionX = base.transform.localPosition.x * (float)DefaultScreenHeight / (float)DefaultScreenWidth * width / height;
+			float positionX = base.transform.localPosition.x * DefaultScreenHeight / DefaultScreenWidth * width / height;
 			base.transform.localPosition = new Vector3(positionX, base.transform.localPosition.y, base.transform.localPosition.z);
 		}
 	}

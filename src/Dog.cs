@@ -90,14 +90,14 @@ public class Dog : MonoBehaviour
 		Vector2 input = new Vector2(Mathf.Abs(moveJoystick.GetPosition().x), Mathf.Abs(moveJoystick.GetPosition().y));
 		// Speed follows the larger joystick axis, so turning alone also moves forward. With speed
 		// 6 and input (0.8, 0.2), the result is 4.8.
-		finalSpeed = speed * ((!(input.x > input.y)) ? input.y : input.x);
+		finalSpeed = speed * ((input.x > input.y) ? input.x : input.y);
 		Vector3 forward = base.transform.TransformDirection(Vector3.forward);
 		// Rotation is applied here and again after moving, so each frame turns by twice the
 		// joystick x, in degrees.
 		base.transform.Rotate(0f, moveJoystick.GetPosition().x, 0f);
 		if (moveJoystick.GetPosition().y < 0f)
 		{
-			character.SimpleMove(forward * (0f - finalSpeed));
+			character.SimpleMove(forward * -finalSpeed);
 		}
 		else
 		{
@@ -111,7 +111,7 @@ public class Dog : MonoBehaviour
 		{
 			if (Mathf.Abs(moveJoystick.GetPosition().y) < 0.5f)
 			{
-				BearObject.animation["Run"].speed = ((!((double)moveJoystick.GetPosition().y < 0.0)) ? 1.5f : (-1.5f));
+				BearObject.animation["Run"].speed = ((moveJoystick.GetPosition().y < 0f) ? -1.5f : 1.5f);
 				if (moveDirection.y <= 0f && !CheckRaycasting())
 				{
 					BearObject.animation.CrossFade("Run");

@@ -16,7 +16,7 @@ public class DogCollider : MonoBehaviour
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		Debug.Log(string.Concat(IsAlreadyCollided, " = Start Name of Collider = ", collision.collider.transform.tag));
+		Debug.Log(IsAlreadyCollided + " = Start Name of Collider = " + collision.collider.transform.tag);
 		// Only the first grain sack is taken, because IsAlreadyCollided is never reset here. The
 		// sack is parented to the dog and its BoxCollider disabled so it cannot collide again.
 		if (collision.collider.transform.tag == "GrainSack" && !IsAlreadyCollided)

@@ -58,7 +58,7 @@ public class GameControllerScript : MonoBehaviour
 	{
 		currentLevel = PlayerPrefs.GetInt("loadlevel");
 		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(value: true);
-		Shephered.transform.position = (StartLevels.transform.GetChild(currentLevel - 1) as Transform).transform.position;
+		Shephered.transform.position = StartLevels.transform.GetChild(currentLevel - 1).position;
 		timecount2 = levelTime[currentLevel - 1];
 		joystick.SetActive(value: true);
 		// Resets time, because pause or failure can leave timeScale at 0 when the scene is

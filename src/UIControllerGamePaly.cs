@@ -70,7 +70,7 @@ public class UIControllerGamePaly : MonoBehaviour
 		PlayerPrefs.SetInt("unLockedLevel", Mathf.Max(PlayerPrefs.GetInt("unLockedLevel"), currentLevel + 1));
 		PlayerPrefs.SetInt("loadlevel", currentLevel + 1);
 		levels.transform.GetChild(currentLevel).gameObject.SetActive(value: true);
-		Shephered.transform.position = (StartLevels.transform.GetChild(currentLevel) as Transform).transform.position;
+		Shephered.transform.position = StartLevels.transform.GetChild(currentLevel).position;
 		levelCompleted.SetActive(value: false);
 		// Uses this component's own levelTime, so its entries must match GameControllerScript's.
 		// Setting timecount to 1 refills the bar.

@@ -7,11 +7,11 @@ public static class Utils
 {
 	public static float getX(float x)
 	{
-		return x * (float)Screen.width / 960f;
+		return x * Screen.width / 960f;
 	}
 
 	public static float getY(float y)
 	{
-		return y * (float)Screen.height / 640f;
+		return y * Screen.height / 640f;
 	}
 }

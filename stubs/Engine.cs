@@ -100,8 +100,6 @@ namespace UnityEngine
 
 		public Collider collider => GetComponent<Collider>();
 
-		public Renderer renderer => GetComponent<Renderer>();
-
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 	}
 
