@@ -74,9 +74,9 @@ public class DialogButtonRun : MonoBehaviour
 		}
 		// px/py are the rest scale. While held, the scale is (px - offsetX, py - offsetY), so a
 		// rest scale of 1 with offset 0.5 shrinks to 0.5.
-		px = base.transform.localScale.x;
-		py = base.transform.localScale.y;
-		render = base.gameObject.GetComponent<SpriteRenderer>();
+		px = transform.localScale.x;
+		py = transform.localScale.y;
+		render = gameObject.GetComponent<SpriteRenderer>();
 	}
 
 	public void SetActive(bool s)
@@ -130,9 +130,9 @@ public class DialogButtonRun : MonoBehaviour
 			{
 				Touch touch = Input.GetTouch(i);
 				ray = cam.ScreenPointToRay(touch.position);
-				if (touch.phase == TouchPhase.Began && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == base.transform)
+				if (touch.phase == TouchPhase.Began && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == transform)
 				{
-					selected = base.transform;
+					selected = transform;
 					isTouchDown = true;
 					if (!disabled)
 					{
@@ -140,7 +140,7 @@ public class DialogButtonRun : MonoBehaviour
 						{
 							render.sprite = texture2;
 						}
-						iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+						iTween.ScaleTo(gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 					}
 				}
 				if (touch.phase == TouchPhase.Moved && selected && !disabled)
@@ -153,11 +153,11 @@ public class DialogButtonRun : MonoBehaviour
 							{
 								render.sprite = texture2;
 							}
-							iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+							iTween.ScaleTo(gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 						}
 						else
 						{
-							iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+							iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 						}
 					}
 				}
@@ -168,7 +168,7 @@ public class DialogButtonRun : MonoBehaviour
 						isTouchDown = false;
 						if (!disabled)
 						{
-							iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+							iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 							if (hasTexture)
 							{
 								render.sprite = texture1;
@@ -177,9 +177,9 @@ public class DialogButtonRun : MonoBehaviour
 					}
 					// The click fires even while disabled. The disabled flag only suppresses the
 					// sprite swap and the scaling.
-					if (Physics.Raycast(ray, out hitInfo, 100f) && (selected == hitInfo.collider.transform) & (this.TouchDown_Click_Event != null))
+					if (Physics.Raycast(ray, out hitInfo, 100f) && selected == hitInfo.collider.transform && TouchDown_Click_Event != null)
 					{
-						this.TouchDown_Click_Event(base.transform.gameObject);
+						TouchDown_Click_Event(gameObject);
 					}
 					// Clearing selected ends the gesture, so a later release without a new press
 					// is ignored.
@@ -189,9 +189,9 @@ public class DialogButtonRun : MonoBehaviour
 		}
 		else
 		{
-			if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == base.transform)
+			if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == transform)
 			{
-				selected = base.transform;
+				selected = transform;
 				isTouchDown = true;
 				if (!disabled)
 				{
@@ -199,7 +199,7 @@ public class DialogButtonRun : MonoBehaviour
 					{
 						render.sprite = texture2;
 					}
-					iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+					iTween.ScaleTo(gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
 			}
 			if (Input.GetMouseButton(0) && selected && !disabled)
@@ -212,11 +212,11 @@ public class DialogButtonRun : MonoBehaviour
 						{
 							render.sprite = texture2;
 						}
-						iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+						iTween.ScaleTo(gameObject, iTween.Hash("x", px - offsetX, "y", py - offsetY, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 					}
 					else
 					{
-						iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+						iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 					}
 				}
 			}
@@ -227,7 +227,7 @@ public class DialogButtonRun : MonoBehaviour
 					isTouchDown = false;
 					if (!disabled)
 					{
-						iTween.ScaleTo(base.transform.gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
+						iTween.ScaleTo(gameObject, iTween.Hash("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 						if (hasTexture)
 						{
 							render.sprite = texture1;
@@ -236,9 +236,9 @@ public class DialogButtonRun : MonoBehaviour
 				}
 				// The click fires even while disabled. The disabled flag only suppresses the
 				// sprite swap and the scaling.
-				if (Physics.Raycast(ray, out hitInfo, 100f) && (selected == hitInfo.collider.transform) & (this.TouchDown_Click_Event != null))
+				if (Physics.Raycast(ray, out hitInfo, 100f) && selected == hitInfo.collider.transform && TouchDown_Click_Event != null)
 				{
-					this.TouchDown_Click_Event(base.transform.gameObject);
+					TouchDown_Click_Event(gameObject);
 				}
 				selected = null;
 			}
@@ -247,15 +247,15 @@ public class DialogButtonRun : MonoBehaviour
 
 	private Rect createRect()
 	{
-		return new Rect(cam.WorldToScreenPoint(base.transform.position).x - Utils.getX(render.sprite.rect.width) / 2f, Screen.height - cam.WorldToScreenPoint(base.transform.position).y - Utils.getY(render.sprite.rect.height) / 2f, Utils.getX(render.sprite.textureRect.width), Utils.getY(render.sprite.textureRect.height));
+		return new Rect(cam.WorldToScreenPoint(transform.position).x - Utils.getX(render.sprite.rect.width) / 2f, Screen.height - cam.WorldToScreenPoint(transform.position).y - Utils.getY(render.sprite.rect.height) / 2f, Utils.getX(render.sprite.textureRect.width), Utils.getY(render.sprite.textureRect.height));
 	}
 
 	public void makeMultiresolution(bool MultiresScale, bool MultiresPosition)
 	{
 		float width = Screen.width;
 		float height = Screen.height;
-		float x = base.transform.localScale.x;
-		float y = base.transform.localScale.y;
+		float x = transform.localScale.x;
+		float y = transform.localScale.y;
 		// The factor is (DefaultScreenHeight / DefaultScreenWidth) * (width / height), which is 1
 		// at the 960x640 reference. On 1136x640 it is 640/960 * 1136/640 ≈ 1.18.
 		float scaleX = x * DefaultScreenHeight / DefaultScreenWidth * width / height;
@@ -266,18 +266,18 @@ public class DialogButtonRun : MonoBehaviour
 			// factor.
 			if (!maintainAspectRation)
 			{
-				base.transform.localScale = new Vector3(scaleX, base.transform.localScale.y, base.transform.localScale.z);
+				transform.localScale = new Vector3(scaleX, transform.localScale.y, transform.localScale.z);
 			}
 			else
 			{
-				base.transform.localScale = new Vector3(scaleX, scaleY, base.transform.localScale.z);
+				transform.localScale = new Vector3(scaleX, scaleY, transform.localScale.z);
 			}
 		}
 		if (MultiresPosition)
 		{
 			// Only the x position is rescaled. The y position is left as placed.
-			float positionX = base.transform.localPosition.x * DefaultScreenHeight / DefaultScreenWidth * width / height;
-			base.transform.localPosition = new Vector3(positionX, base.transform.localPosition.y, base.transform.localPosition.z);
+			float positionX = transform.localPosition.x * DefaultScreenHeight / DefaultScreenWidth * width / height;
+			transform.localPosition = new Vector3(positionX, transform.localPosition.y, transform.localPosition.z);
 		}
 	}
 }

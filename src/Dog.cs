@@ -91,10 +91,10 @@ public class Dog : MonoBehaviour
 		// Speed follows the larger joystick axis, so turning alone also moves forward. With speed
 		// 6 and input (0.8, 0.2), the result is 4.8.
 		finalSpeed = speed * ((input.x > input.y) ? input.x : input.y);
-		Vector3 forward = base.transform.TransformDirection(Vector3.forward);
+		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		// Rotation is applied here and again after moving, so each frame turns by twice the
 		// joystick x, in degrees.
-		base.transform.Rotate(0f, moveJoystick.GetPosition().x, 0f);
+		transform.Rotate(0f, moveJoystick.GetPosition().x, 0f);
 		if (moveJoystick.GetPosition().y < 0f)
 		{
 			character.SimpleMove(forward * -finalSpeed);
@@ -103,7 +103,7 @@ public class Dog : MonoBehaviour
 		{
 			character.SimpleMove(forward * finalSpeed);
 		}
-		base.transform.Rotate(0f, moveJoystick.GetPosition().x, 0f);
+		transform.Rotate(0f, moveJoystick.GetPosition().x, 0f);
 		// jumpSpeed sets moveDirection.y. This line pulls it down by 13 units per second squared.
 		moveDirection.y -= 13f * Time.deltaTime;
 		character.Move(moveDirection * Time.deltaTime);
@@ -139,8 +139,8 @@ public class Dog : MonoBehaviour
 	/// </summary>
 	public bool CheckRaycasting()
 	{
-		Vector3 origin = new Vector3(base.transform.position.x, base.transform.position.y + 0.45f, base.transform.position.z);
-		if (Physics.Raycast(origin, base.transform.TransformDirection(Vector3.down), out hit, 2.5f))
+		Vector3 origin = new Vector3(transform.position.x, transform.position.y + 0.45f, transform.position.z);
+		if (Physics.Raycast(origin, transform.TransformDirection(Vector3.down), out hit, 2.5f))
 		{
 			if (isRun)
 			{

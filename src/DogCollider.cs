@@ -22,7 +22,7 @@ public class DogCollider : MonoBehaviour
 		if (collision.collider.transform.tag == "GrainSack" && !IsAlreadyCollided)
 		{
 			IsAlreadyCollided = true;
-			collision.collider.transform.parent = base.transform;
+			collision.collider.transform.parent = transform;
 			if (collision.collider.tag == "GrainSack")
 			{
 				Arrowpoint.transform.GetComponent<Arrow>().i = Arrowpoint.transform.GetComponent<Arrow>().i + 1;

@@ -31,13 +31,13 @@ public class Joystick : MonoBehaviour
 	{
 		Ray ray = cam.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hitInfo;
-		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == base.transform)
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hitInfo, 100f) && hitInfo.collider.transform == transform)
 		{
 			isHeld = true;
 		}
 		if (isHeld && Input.GetMouseButton(0))
 		{
-			Vector3 offset = ray.origin - base.transform.position;
+			Vector3 offset = ray.origin - transform.position;
 			position = new Vector2(Mathf.Clamp(offset.x / radius, -1f, 1f), Mathf.Clamp(offset.y / radius, -1f, 1f));
 		}
 		else
