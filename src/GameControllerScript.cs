@@ -57,10 +57,10 @@ public class GameControllerScript : MonoBehaviour
 	private void Start()
 	{
 		currentLevel = PlayerPrefs.GetInt("loadlevel");
-		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(value: true);
+		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(true);
 		Shephered.transform.position = StartLevels.transform.GetChild(currentLevel - 1).position;
 		timecount2 = levelTime[currentLevel - 1];
-		joystick.SetActive(value: true);
+		joystick.SetActive(true);
 		// Resets time, because pause or failure can leave timeScale at 0 when the scene is
 		// reloaded.
 		Time.timeScale = 1f;
@@ -100,7 +100,7 @@ public class GameControllerScript : MonoBehaviour
 		else if (timecount * 100f <= zeropercent)
 		{
 			AdNetwork.showChartboost();
-			LevelFailed.SetActive(value: true);
+			LevelFailed.SetActive(true);
 		}
 		lifebar.transform.localScale = new Vector3(timecount, lifebar.transform.localScale.y, lifebar.transform.localScale.z);
 		if (timecount < 0f)

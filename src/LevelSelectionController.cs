@@ -38,7 +38,7 @@ public class LevelSelectionController : MonoBehaviour
         // hidden.
         for (int i = 1; i < unlockedLevel; i++)
         {
-            levels.transform.GetChild(i).GetChild(0).gameObject.SetActive(value: false);
+            levels.transform.GetChild(i).GetChild(0).gameObject.SetActive(false);
         }
         Debug.Log("=====> " + unlockedLevel);
     }

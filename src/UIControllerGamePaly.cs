@@ -23,13 +23,13 @@ public class UIControllerGamePaly : MonoBehaviour
 		// Restart and Home do not restore timeScale. GameControllerScript.Start sets it back to 1
 		// after the reload.
 		Time.timeScale = 0f;
-		GamePause.SetActive(value: true);
+		GamePause.SetActive(true);
 	}
 
 	public void OnResumeButtonDown()
 	{
 		Time.timeScale = 1f;
-		GamePause.SetActive(value: false);
+		GamePause.SetActive(false);
 	}
 
 	public void OnRestartButtonDown()
@@ -66,12 +66,12 @@ public class UIControllerGamePaly : MonoBehaviour
 	{
 		currentLevel = PlayerPrefs.GetInt("loadlevel");
 		Debug.Log(currentLevel + " = Next button clicked");
-		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(value: false);
+		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(false);
 		PlayerPrefs.SetInt("unLockedLevel", Mathf.Max(PlayerPrefs.GetInt("unLockedLevel"), currentLevel + 1));
 		PlayerPrefs.SetInt("loadlevel", currentLevel + 1);
-		levels.transform.GetChild(currentLevel).gameObject.SetActive(value: true);
+		levels.transform.GetChild(currentLevel).gameObject.SetActive(true);
 		Shephered.transform.position = StartLevels.transform.GetChild(currentLevel).position;
-		levelCompleted.SetActive(value: false);
+		levelCompleted.SetActive(false);
 		// Uses this component's own levelTime, so its entries must match GameControllerScript's.
 		// Setting timecount to 1 refills the bar.
 		GameControllerobj.transform.GetComponent<GameControllerScript>().timecount2 = levelTime[currentLevel];
