@@ -4,7 +4,7 @@ using UnityEngine;
 /// Logs this object's collider tag at start and on every collision.
 /// </summary>
 public class BagCollider : MonoBehaviour {
-	Dog goatScript;
+	Dog dogScript;
 	public bool iscollided=false;
 	void Start () {
 	Debug.Log("Start Name of Collider" + transform.collider.tag);
