@@ -36,7 +36,7 @@ public class BagCollecting : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider collider)
 	{
-		if(collider.gameObject.tag =="GermanShephered")
+		if(collider.gameObject.tag =="GermanShephered" && Germanshephered.transform.Find("GrainSack") != null)
 		{
             Debug.Log(Germanshephered.transform.Find("GrainSack").gameObject+" = Start Name of Collider = " + collider.gameObject.tag);
             Grainsack=Germanshephered.transform.Find("GrainSack").gameObject;

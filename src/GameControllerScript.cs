@@ -34,6 +34,8 @@ public class GameControllerScript : MonoBehaviour
 
 	public Sprite redbar;
 
+	private Sprite greenbar;
+
 	public GameObject LevelFailed;
 
 	public GameObject LevelComplete;
@@ -60,6 +62,7 @@ public class GameControllerScript : MonoBehaviour
 		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(true);
 		Shephered.transform.position = StartLevels.transform.GetChild(currentLevel - 1).position;
 		timecount2 = levelTime[currentLevel - 1];
+		greenbar = lifebar.GetComponent<Image>().sprite;
 		joystick.SetActive(true);
 		// Resets time, because pause or failure can leave timeScale at 0 when the scene is
 		// reloaded.
@@ -85,8 +88,8 @@ public class GameControllerScript : MonoBehaviour
 		// timecount is the fraction of time left, with 1 meaning full. It empties in timecount2
 		// seconds, so with 60 it reads 0.5 after 30 seconds.
 		timecount -= Time.deltaTime * 1f / timecount2;
-		// Thresholds are in percent: yellow between 30 and 50, red between 0 and 30. Values
-		// exactly at 30 or 50 keep the current sprite.
+		// Thresholds are in percent: yellow between 30 and 50, red between 0 and 30, and the
+		// starting sprite above 50. Values exactly at 30 or 50 keep the current sprite.
 		if (timecount * 100f < fiftypercent && timecount * 100f > thirtypercent)
 		{
 			lifebar.GetComponent<Image>().sprite = yellowbar;
@@ -101,6 +104,10 @@ public class GameControllerScript : MonoBehaviour
 		{
 			AdNetwork.showChartboost();
 			LevelFailed.SetActive(true);
+		}
+		else if (timecount * 100f > fiftypercent)
+		{
+			lifebar.GetComponent<Image>().sprite = greenbar;
 		}
 		lifebar.transform.localScale = new Vector3(timecount, lifebar.transform.localScale.y, lifebar.transform.localScale.z);
 		if (timecount < 0f)

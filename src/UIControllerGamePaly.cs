@@ -60,11 +60,15 @@ public class UIControllerGamePaly : MonoBehaviour
 	/// <summary>
 	/// Advances without reloading the scene. At level 2 it hides child 1, shows child 2 and unlocks
 	/// level 3. unLockedLevel is never lowered, and on the last level there is no next child, so
-	/// this throws.
+	/// this does nothing.
 	/// </summary>
 	public void OnNextButtonDown()
 	{
 		currentLevel = PlayerPrefs.GetInt("loadlevel");
+		if (currentLevel >= levels.transform.childCount)
+		{
+			return;
+		}
 		Debug.Log(currentLevel + " = Next button clicked");
 		levels.transform.GetChild(currentLevel - 1).gameObject.SetActive(false);
 		PlayerPrefs.SetInt("unLockedLevel", Mathf.Max(PlayerPrefs.GetInt("unLockedLevel"), currentLevel + 1));

@@ -136,6 +136,7 @@ public class GameTests
 		Play("wait 2", "drag 160 96", "wait 3", "up 160 96");
 		Assert.True(Find("/LevelComplete").gameObject.activeSelf);
 		Assert.Equal("100", Find("/LevelComplete/FinalScore").GetComponent<Text>().text);
+		Assert.DoesNotContain("Exception", Play("down 160 160", "drag 160 224", "wait 1", "drag 160 96", "wait 1.5", "up 160 96"));
 	}
 
 	[Fact]
@@ -165,6 +166,9 @@ public class GameTests
 		Assert.Equal(Find("/StartLevels/Start2").position.x, Find("/First Person Controller").position.x);
 		Assert.Equal(2, PlayerPrefs.GetInt("unLockedLevel"));
 		Assert.True(Find("/LifeBar").localScale.x > 0.99f);
+		Play("press OnNextButtonDown", "press OnNextButtonDown", "press OnNextButtonDown", "press OnNextButtonDown");
+		Assert.True(Find("/Levels/Level5").gameObject.activeSelf);
+		Assert.Equal(5, PlayerPrefs.GetInt("loadlevel"));
 		foreach ((string button, string scene) in new[] { ("OnRestartButtonDown", "GamePlay"), ("OnReplayButtonDown", "GamePlay"), ("OnHomeButtonDown", "MainMenu"), ("OnMainMenuButtonDown", "MainMenu") })
 		{
 			Play("press OnPlay", "press OnLevels 1");
